@@ -11,10 +11,11 @@ public static class Play
 {
     static StringWriter output;
 
-    /// <summary>A fresh world and save folder, then the scene loaded.</summary>
-    public static void Start(string scene)
+    /// <summary>A fresh world and save folder, what the player saved before, then the scene loaded.</summary>
+    public static void Start(string scene, Action saved = null)
     {
         Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
+        if (saved != null) saved();
         Scenes.Register();
         EngineLoop.Reset(1);
         output = new StringWriter();
@@ -29,7 +30,19 @@ public static class Play
         Assert.Empty(EngineLoop.Errors);
     }
 
+    /// <summary>Loads a scene as the game does, at the next frame.</summary>
+    public static void Load(string scene)
+    {
+        UnityEngine.SceneManagement.SceneManager.LoadScene(scene);
+        Run("wait 0.1");
+    }
+
     public static string Output { get { return output.ToString(); } }
+
+    public static int Count(string text)
+    {
+        return output.ToString().Split(text).Length - 1;
+    }
 
     public static T Get<T>(string objectName) where T : Component
     {
