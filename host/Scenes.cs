@@ -8,7 +8,11 @@ public static class Scenes
     {
         EngineLoop.AddScene("Title", Title);
         EngineLoop.AddScene("Menu", Menu);
-        for (int i = 0; i < 9; i++) EngineLoop.AddScene("Battle" + i, () => { });
+        for (int i = 0; i < 9; i++)
+        {
+            int stage = i;
+            EngineLoop.AddScene("Battle" + i, () => BattleScene.Build(stage));
+        }
     }
 
     static void Title()

@@ -136,7 +136,7 @@ public class Enemy : MonoBehaviour
             // Effect size grows with damage: 25 damage gives scale 0.5.
             HitEffect(damage / 50f, pos);
 
-            StartCoroutine(bamboo.DamageCor(damage, pos));
+            StartCoroutine(bamboo.DamageCor(slash.damage, pos));
 
             // BeDied disables this collider before its first yield, so later triggers cannot
             // re-enter this branch.

@@ -44,6 +44,25 @@ public static class Play
         return output.ToString().Split(text).Length - 1;
     }
 
+    /// <summary>A battle with the enemy's awake animation over, so the player can act.</summary>
+    public static void Battle(int stage, Action saved = null)
+    {
+        Start("Battle" + stage, saved);
+        Run("wait 0.1\nsend Enemy BePlayable\nwait 0.1");
+    }
+
+    public static bool InState(string objectName, string state)
+    {
+        return Get<Animator>(objectName).GetCurrentAnimatorStateInfo(0).IsName(state);
+    }
+
+    /// <summary>A serialized field that the scene set, for parts that start switched off.</summary>
+    public static T Field<T>(object owner, string field)
+    {
+        var f = owner.GetType().GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic);
+        return (T)f.GetValue(owner);
+    }
+
     public static T Get<T>(string objectName) where T : Component
     {
         return GameObject.Find(objectName).GetComponent<T>();

@@ -59,6 +59,11 @@ namespace UnityEngine
         public static void Load(string name)
         {
             pendingScene = null;
+            if (!builders.ContainsKey(name))
+            {
+                Debug.Log("Scene '" + name + "' couldn't be loaded because it has not been added to the build settings");
+                return;
+            }
             foreach (GameObject go in roots.ToArray())
             {
                 if (!go.keep) DestroyNow(go);
