@@ -13,6 +13,8 @@ public static class Scenes
             int stage = i;
             EngineLoop.AddScene("Battle" + i, () => BattleScene.Build(stage));
         }
+        EngineLoop.AddScene("Ending", Ending);
+        EngineLoop.AddScene("SystemManager", TimedMode);
     }
 
     static void Title()
@@ -113,5 +115,38 @@ public static class Scenes
     {
         go.transform.localScale = Vector3.zero;
         return go;
+    }
+
+    // The battle set-up whose enemy is the staff roll: slashing it skips the roll ahead.
+    static void Ending()
+    {
+        GameObject target = BattleScene.Stage(8, 99999, "Staff Roll");
+        Ending ending = target.AddComponent<Ending>();
+        Make.Set(ending, "stuffRoll", Make.Obj("StuffRoll"));
+        Image anten = Make.With<Image>("Anten");
+        anten.color = Color.clear;
+        Make.Set(ending, "anten", anten);
+    }
+
+    // The timed slash-count mode; "select" and "hige" come from PlayerPrefs.
+    static void TimedMode()
+    {
+        Make.MainCamera();
+        SystemManager manager = Make.Obj("SystemManager").AddComponent<SystemManager>();
+        manager.scoreTxt = Make.With<Text>("ScoreText");
+        manager.gameOverObj = Make.Inactive(Make.Obj("GameOver"));
+        manager.gotxt = Make.With<Text>("GameOverText", manager.gameOverObj);
+        manager.highScore = Make.With<Text>("HighScore", Make.Obj("HighScorePanel"));
+        manager.lastTime = Make.With<Text>("LastTime");
+        manager.timePlus = Make.With<Text>("TimePlus");
+        manager.timePlus.enabled = false;
+        manager.stops = Make.Inactive(Make.Obj("Stops"));
+        Make.With<Button>("PlayButton", manager.stops);
+        manager.creater = EngineLoop.MakePrefab(Make.Obj("Creater"));
+        manager.spPar = Make.With<ParticleSystem>("SpecialPar");
+        manager.spCol = Make.With<Collider>("SpecialCol");
+        manager.spCol.enabled = false;
+        manager.aS = Make.With<AudioSource>("SpecialSE");
+        Make.With<Button>("SpecialButton");
     }
 }

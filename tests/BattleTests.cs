@@ -381,6 +381,13 @@ public class BattleTests
         Play.Run("send Score Home\nwait 1.6");
         Assert.Equal(2, ES2.Load<int>("ads"));
         Assert.Contains("Loaded scene Menu", Play.Output);
+
+        Play.Battle(8);
+        Kill();
+        Play.Run("wait 7.4");
+        Assert.DoesNotContain("Loaded scene Ending", Play.Output);
+        Play.Run("wait 0.2");
+        Assert.Contains("Loaded scene Ending", Play.Output);
     }
 
     [Fact]

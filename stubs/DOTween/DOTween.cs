@@ -72,7 +72,7 @@ namespace DG.Tweening
             return Add(null, duration, () =>
             {
                 float from = getter();
-                return k => setter(from + (endValue - from) * k);
+                return k => setter(k >= 1 ? endValue : from + (endValue - from) * k);
             });
         }
 
@@ -149,11 +149,13 @@ namespace DG.Tweening
             });
         }
 
-        static float Lerp(float a, float b, float k) { return a + (b - a) * k; }
+        // The end value itself at the end, not a sum that may round off it.
+        static float Lerp(float a, float b, float k) { return k >= 1 ? b : a + (b - a) * k; }
+        static Vector3 Lerp(Vector3 a, Vector3 b, float k) { return k >= 1 ? b : Vector3.Lerp(a, b, k); }
 
         public static Tweener DOMove(this Transform tr, Vector3 endValue, float duration)
         {
-            return Move(tr, duration, (from, k) => Vector3.Lerp(from, endValue, k));
+            return Move(tr, duration, (from, k) => Lerp(from, endValue, k));
         }
 
         public static Tweener DOMoveX(this Transform tr, float endValue, float duration)
@@ -168,7 +170,7 @@ namespace DG.Tweening
 
         public static Tweener DOLocalMove(this Transform tr, Vector3 endValue, float duration)
         {
-            return LocalMove(tr, duration, (from, k) => Vector3.Lerp(from, endValue, k));
+            return LocalMove(tr, duration, (from, k) => Lerp(from, endValue, k));
         }
 
         public static Tweener DOLocalMoveX(this Transform tr, float endValue, float duration)
@@ -181,7 +183,7 @@ namespace DG.Tweening
             return DOTween.Add(tr, duration, () =>
             {
                 Vector3 from = tr.localScale;
-                return k => tr.localScale = Vector3.Lerp(from, Vector3.one * endValue, k);
+                return k => tr.localScale = Lerp(from, Vector3.one * endValue, k);
             });
         }
 
@@ -234,7 +236,7 @@ namespace DG.Tweening
             return DOTween.Add(image, duration, () =>
             {
                 Color from = image.color;
-                return k => image.color = Color.Lerp(from, endValue, k);
+                return k => image.color = k >= 1 ? endValue : Color.Lerp(from, endValue, k);
             });
         }
     }
