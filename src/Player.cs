@@ -386,9 +386,6 @@ public class Player : MonoBehaviour
         {
             t.nowPos = Input.mousePosition;
             Vector3 worldPos = Camera.main.ScreenToWorldPoint(t.nowPos);
-            // Uses the previous press's start point until GetMouseButtonDown below resets it, so
-            // dist on the first frame is measured against the old start.
-            Vector3 worldPos2 = Camera.main.ScreenToWorldPoint(t.startPos);
 
 
             // ドラッグ開始位置にして視覚エフェクト起動を始める
@@ -417,6 +414,7 @@ public class Player : MonoBehaviour
                 mutekiImage.SetActive(false);
                 chargingSE.Play();
             }
+            Vector3 worldPos2 = Camera.main.ScreenToWorldPoint(t.startPos);
             // 終点をたす
             t.lr.SetPosition(1, worldPos);
             // 今の座標から始点座標を引いて方向ベクトルに入れる

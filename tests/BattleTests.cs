@@ -18,7 +18,7 @@ public class BattleTests
     }
 
     [Theory]
-    [InlineData("drag 640 360 640 360 0.1", "ShortN0")]
+    [InlineData("tap 100 100", "ShortN0")]
     [InlineData("drag 640 360 640 360 1.5", "HardN")]
     [InlineData("drag 640 360 640 460 0.2", "ShortUp")]
     [InlineData("drag 640 360 640 260 0.2", "ShortDown")]

@@ -31,7 +31,7 @@ namespace GoogleMobileAds.Api
     public class BannerView
     {
         readonly string adUnitId;
-        public bool showing;
+        bool showing;
 
         public BannerView(string adUnitId, AdSize adSize, AdPosition position)
         {

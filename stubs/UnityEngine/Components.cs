@@ -7,7 +7,7 @@ namespace UnityEngine
 {
     public class Camera : Behaviour
     {
-        public float orthographicSize = 5;
+        const float orthographicSize = 5;
 
         public static Camera main
         {
@@ -112,8 +112,8 @@ namespace UnityEngine
 
     public class ParticleSystem : Component
     {
-        float duration = 5;
-        bool loop;
+        // Plays for 5 s, not looping: the placeholders set no other duration.
+        const float duration = 5;
         Color startColor = Color.white;
         float rate = 10;
         bool playing;
@@ -135,7 +135,7 @@ namespace UnityEngine
         {
             if (!playing) return;
             elapsed += dt;
-            if (!loop && elapsed >= duration) playing = false;
+            if (elapsed >= duration) playing = false;
         }
 
         public MainModule main { get { return new MainModule(this); } }
@@ -145,8 +145,6 @@ namespace UnityEngine
         {
             readonly ParticleSystem ps;
             internal MainModule(ParticleSystem ps) { this.ps = ps; }
-            public float duration { get { return ps.duration; } set { ps.duration = value; } }
-            public bool loop { get { return ps.loop; } set { ps.loop = value; } }
             public Color startColor { get { return ps.startColor; } set { ps.startColor = value; } }
         }
 

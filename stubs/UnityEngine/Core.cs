@@ -8,8 +8,7 @@ namespace UnityEngine
 {
     public static class Time
     {
-        public static float deltaTime { get; internal set; }
-        public static float time { get { return (float)EngineLoop.time; } }
+        internal static float deltaTime { get; set; }
         public static float timeScale { get; set; } = 1;
     }
 
@@ -45,7 +44,7 @@ namespace UnityEngine
         public static bool GetMouseButtonUp(int button) { return up[button]; }
     }
 
-    public static class Screen
+    internal static class Screen
     {
         public static int width { get { return 1280; } }
         public static int height { get { return 720; } }

@@ -58,7 +58,6 @@ namespace UnityEngine
             EngineLoop.roots.Add(this);
         }
 
-        public GameObject gameObject { get { return this; } }
         public bool activeSelf { get { return active; } }
 
         public bool activeInHierarchy
@@ -98,10 +97,6 @@ namespace UnityEngine
             }
             return default(T);
         }
-
-        public bool CompareTag(string t) { return tag == t; }
-
-        public void SendMessage(string methodName) { SendMessage(methodName, null); }
 
         public void SendMessage(string methodName, object value)
         {

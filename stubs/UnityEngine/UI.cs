@@ -23,11 +23,10 @@ namespace UnityEngine.UI
 
     public class Slider : Behaviour
     {
-        float min;
+        const float min = 0;
         float max = 1;
         float current;
 
-        public float minValue { get { return min; } set { min = value; this.value = current; } }
         public float maxValue { get { return max; } set { max = value; this.value = current; } }
 
         public float value
