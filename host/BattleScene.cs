@@ -140,13 +140,16 @@ public static class BattleScene
         Make.Set(pause, "pauseCanvas", pauseCanvas);
         GameObject special = Make.Obj("Special", player.gameObject, "Slash");
         Make.Set(pause, "specialPar", special.AddComponent<ParticleSystem>());
-        special.AddComponent<Collider>().enabled = false;
+        Collider specialCol = special.AddComponent<Collider>();
+        specialCol.enabled = false;
         special.AddComponent<Slash>().damage = 5;
-        Make.Set(pause, "specialCol", special.GetComponent<Collider>());
-        Make.With<Button>("HealButton").interactable = false;
-        Make.Set(pause, "healButton", GameObject.Find("HealButton").GetComponent<Button>());
-        Make.With<Button>("SpecialButton").interactable = false;
-        Make.Set(pause, "spButton", GameObject.Find("SpecialButton").GetComponent<Button>());
+        Make.Set(pause, "specialCol", specialCol);
+        Button healButton = Make.With<Button>("HealButton");
+        healButton.interactable = false;
+        Make.Set(pause, "healButton", healButton);
+        Button spButton = Make.With<Button>("SpecialButton");
+        spButton.interactable = false;
+        Make.Set(pause, "spButton", spButton);
         Make.Set(pause, "healTxt", Make.With<Text>("HealText"));
         Make.Set(pause, "color", new[] { new Color(1, 0.5f, 0, 1), new Color(0, 0.5f, 1, 1), new Color(1, 0, 1, 1) });
 
