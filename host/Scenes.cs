@@ -25,6 +25,9 @@ public static class Scenes
         title.AddComponent<AudioSource>();
         title.AddComponent<CameraEffectController>();
         title.AddComponent<Title>();
+
+        // The launch scene makes the one banner, which outlives every later scene.
+        Make.Obj("AdmobManager").AddComponent<AdmobManager>();
     }
 
     static void Menu()
@@ -73,7 +76,8 @@ public static class Scenes
         Make.Set(select, "monsterSelectObj", monsters);
         Make.Set(select, "startSE", Make.With<AudioSource>("StartSE"));
 
-        StoreSelct store = shop.AddComponent<StoreSelct>();
+        // The shop's script sits on the always-active Menu, so its Awake seeds the balance at launch.
+        StoreSelct store = menu.AddComponent<StoreSelct>();
         Make.Set(store, "shojikinText", Make.With<Text>("Money", shop));
         Make.Set(store, "fireButton", Make.With<Button>("FireButton", shop));
         Make.With<Button>("HideAds", shop).gameObject.AddComponent<HideAds>();
@@ -107,8 +111,6 @@ public static class Scenes
         Make.Set(tutrial, "tutrial", Make.Obj("TutorialPages", tutorialPanel));
         Make.Set(tutrial, "slider", slider);
         Make.Set(tutrial, "parent", tutorialPanel);
-
-        Make.Obj("AdmobManager").AddComponent<AdmobManager>();
     }
 
     static GameObject Closed(GameObject go)

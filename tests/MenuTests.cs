@@ -67,14 +67,14 @@ public class MenuTests
         Play.Start("Menu");
         Play.Run("send Menu MenuNarabe 1");
         Assert.Equal("100  P", Play.Get<Text>("Money").text);
-        Play.Run("send Shop HealItem\nsend Shop HealItem\nsend Shop FireItem");
+        Play.Run("send Menu HealItem\nsend Menu HealItem\nsend Menu FireItem");
         Assert.Equal("40  P", Play.Get<Text>("Money").text);
         Assert.Equal(2, ES2.Load<int>("heal"));
         Assert.False(ES2.Exists("fire"));
         Assert.True(Play.Get<Button>("FireButton").interactable);
 
         ES2.Save(100, "money");
-        Play.Run("send Shop FireItem");
+        Play.Run("send Menu FireItem");
         Assert.Equal(20, ES2.Load<int>("money"));
         Assert.True(ES2.Load<bool>("fire"));
         Assert.False(Play.Get<Button>("FireButton").interactable);
@@ -104,7 +104,7 @@ public class MenuTests
     [Fact]
     public void WatchedVideoPaysOnlyWhenNotFailedAndLinksOpen()
     {
-        Play.Start("Menu", () => ES2.Save(100, "money"));
+        Play.Start("Menu");
         Play.Run("send Menu MenuNarabe 3\nsend Other MovieParmi\nwait 0.4");
         Assert.Equal(1f, GameObject.Find("MoviePanel").transform.localScale.x);
         Play.Run("send Other MoviePlay");
@@ -152,15 +152,16 @@ public class MenuTests
     }
 
     [Fact]
-    public void BannerShowsKeepsAcrossScenesAndHideAdsSavesTheChoice()
+    public void OneBannerFromTheTitleLastsTheRunAndHideAdsSavesTheChoice()
     {
-        Play.Start("Menu");
-        Play.Run("wait 0.1");
-        Assert.EndsWith("shown", Play.Output.TrimEnd());
-        Play.Load("Title");
-        Assert.NotNull(GameObject.Find("AdmobManager"));
-        Play.Load("Menu");
-        Play.Run("send Menu MenuNarabe 1\nsend HideAds DisableAds");
+        Play.Start("Title");
+        Play.Run("wait 2\ntap 640 360\nwait 3.5\nsend Menu MenuNarabe 0\nwait 0.3\nsend Menu LevelSelect 1\nsend Menu BattleStart\nwait 3.5");
+        Assert.Contains("Loaded scene Battle1", Play.Output);
+        Play.Run("send Score Home\nwait 2.5\nsend Menu MenuNarabe 1\nwait 0.3\nsend HideAds DisableAds");
+        Assert.Equal(2, Play.Count("Loaded scene Menu"));
+        Assert.Single(EngineLoop.Active<AdmobManager>());
+        Assert.Equal(1, Play.Count(" Banner at Bottom"));
+        Assert.Equal(1, Play.Count("/0000000000 shown"));
         Assert.True(ES2.Load<bool>("adsDisable"));
         Assert.EndsWith("hidden", Play.Output.TrimEnd());
     }
