@@ -29,7 +29,10 @@ public static class Commands
                 int n = Math.Max(1, (int)Math.Round(Num(w[5]) / FrameTime));
                 Press(from, true, false);
                 for (int i = 1; i <= n; i++) Press(Vector3.Lerp(from, to, (float)i / n), true, false);
-                Press(to, false, false);
+                if (w.Length < 7 || w[6] != "hold") Press(to, false, false);
+                break;
+            case "release":
+                Press(Input.mousePosition, false, false);
                 break;
             case "rclick":
                 Press(Input.mousePosition, false, true);

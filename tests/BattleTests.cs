@@ -273,13 +273,8 @@ public class BattleTests
         Assert.Equal(-4f, PlayerT.position.x, 3);
         Assert.Null(GameObject.Find("DamagedPanel"));
 
-        EngineLoop.SetMouse(new Vector3(640, 360), true, false);
-        EngineLoop.Frame(Frame);
-        EngineLoop.SetMouse(new Vector3(660, 660), true, false);
-        EngineLoop.Frame(Frame);
-        Play.Run("send Enemy Tail\nhit Player Enemy/Attacks/tail");
+        Play.Run("drag 640 300 660 560 0.3 hold\nsend Enemy Tail\nhit Player Enemy/Attacks/tail\nrelease");
         Assert.Equal(88f, hp.value);
-        EngineLoop.SetMouse(new Vector3(660, 660), false, false);
 
         hp.value = 5;
         Play.Run("wait 0.5\nsend Enemy Breath\nhit Player Enemy/Attacks/breath\nwait 0.4");
