@@ -72,10 +72,12 @@ public static class BattleScene
                 Make.Set(god, "clawBall", Make.Inactive(clawBall));
                 GameObject spark = Hazard("Spark");
                 spark.AddComponent<Spark>();
+                spark.GetComponent<Collider>().enabled = false;
                 Make.Set(god, "spark", Make.Inactive(spark));
                 GameObject thunder = Hazard("Thunder");
                 thunder.AddComponent<ParticleSystem>();
                 thunder.AddComponent<Thunder>();
+                thunder.GetComponent<Collider>().enabled = false;
                 Make.Set(god, "thunder", Make.Inactive(thunder));
                 GameObject tornade = Hazard("Tornade");
                 tornade.AddComponent<Tornade>();

@@ -215,14 +215,16 @@ public class BattleTests
         GameObject spark = Play.Field<GameObject>(god, "spark");
         GameObject thunder = Play.Field<GameObject>(god, "thunder");
         GameObject tornade = Play.Field<GameObject>(god, "tornade");
-        foreach (GameObject hazard in new[] { spark, thunder, tornade })
-        {
-            hazard.GetComponent<Collider>().enabled = false;
-            hazard.SetActive(true);
-        }
-        Play.Run("wait 1.05");
+        foreach (GameObject hazard in new[] { spark, thunder, tornade }) hazard.SetActive(true);
+        Slider hp = Play.Get<Slider>("PlayerUI");
+        Play.Run("wait 0.3\nhit Player Spark\nhit Player Thunder");
+        Assert.Equal(2, Play.Count("no contact: Player "));
+        Assert.Equal(100f, hp.value);
+        Play.Run("wait 0.75");
         Assert.True(spark.GetComponent<Collider>().enabled);
         Assert.True(thunder.GetComponent<Collider>().enabled);
+        Play.Run("hit Player Thunder");
+        Assert.Equal(90f, hp.value);
         Assert.Equal(PlayerT.position.x, thunder.transform.position.x);
         Play.Run("wait 5.1");
         Assert.False(spark.activeSelf);
