@@ -81,6 +81,7 @@ public static class BattleScene
                 Make.Set(god, "thunder", Make.Inactive(thunder));
                 GameObject tornade = Hazard("Tornade");
                 tornade.AddComponent<Tornade>();
+                tornade.GetComponent<Collider>().enabled = false;
                 Make.Set(god, "tornade", Make.Inactive(tornade));
                 Image finalPanel = Make.With<Image>("FinalPanel");
                 finalPanel.color = Color.clear;

@@ -245,7 +245,11 @@ public class Dragon : MonoBehaviour
             look.y = 0;
             enemy.etw = transform.DOLookAt(look, 1f, AxisConstraint.None);
 
-            anim.CrossFadeInFixedTime("3Walk", 0);
+            AnimatorStateInfo landInfo = anim.GetCurrentAnimatorStateInfo(0);
+            if (landInfo.fullPathHash != Animator.StringToHash("Base Layer.Die"))
+            {
+                anim.CrossFadeInFixedTime("3Walk", 0);
+            }
 
             running = false;
 
@@ -340,13 +344,21 @@ public class Dragon : MonoBehaviour
             look.y = 0;
             enemy.etw = transform.DOLookAt(look, 1f, AxisConstraint.None);
 
-            anim.CrossFadeInFixedTime("3Walk", 0);
+            info = anim.GetCurrentAnimatorStateInfo(0);
+            if (info.fullPathHash != Animator.StringToHash("Base Layer.Die"))
+            {
+                anim.CrossFadeInFixedTime("3Walk", 0);
+            }
 
             running = false;
 
             enemy.etw = transform.DOMoveX(7 * transform.forward.x, 2).SetEase(Ease.Linear);
 
         yield return new WaitForSeconds(3);
-            anim.CrossFadeInFixedTime("Wait", 0.3f);
+            info = anim.GetCurrentAnimatorStateInfo(0);
+            if (info.fullPathHash != Animator.StringToHash("Base Layer.Die"))
+            {
+                anim.CrossFadeInFixedTime("Wait", 0.3f);
+            }
     }
 }

@@ -242,14 +242,22 @@ public class DragonGod : MonoBehaviour
         look.y = 0;
         enemy.etw = transform.DOLookAt(look, 1f, AxisConstraint.None);
 
-        anim.CrossFadeInFixedTime("Walk", 0);
+        AnimatorStateInfo info = anim.GetCurrentAnimatorStateInfo(0);
+        if (info.fullPathHash != Animator.StringToHash("Base Layer.Die"))
+        {
+            anim.CrossFadeInFixedTime("Walk", 0);
+        }
 
         running = false;
 
         enemy.etw = transform.DOMoveX(7 * transform.forward.x, 3f).SetEase(Ease.Linear);
         yield return new WaitForSeconds(3);
 
-        anim.CrossFadeInFixedTime("Wait", 0.3f);
+        info = anim.GetCurrentAnimatorStateInfo(0);
+        if (info.fullPathHash != Animator.StringToHash("Base Layer.Die"))
+        {
+            anim.CrossFadeInFixedTime("Wait", 0.3f);
+        }
     }
 
     IEnumerator WalkCor()
@@ -278,9 +286,9 @@ public class DragonGod : MonoBehaviour
         finalPanel.DOColor(Color.white, 10);
 
         yield return new WaitForSeconds(10);
-        // While hp is 0 or more, the body collider turns off and finalCol is re-enabled every 0.1
+        // While the boss is alive, the body collider turns off and finalCol is re-enabled every 0.1
         // s without end, until the object is disabled.
-        if(enemy.hp >= 0)
+        if(enemy.hp > 0)
         {
             GetComponent<Collider>().enabled = false;
             while (true)

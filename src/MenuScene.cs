@@ -63,8 +63,8 @@ public class MenuScene : MonoBehaviour
     IEnumerator MenuNarabeCor(int whatMenu)
     {
         // Clicking the open menu closes it; otherwise the other menus shrink and this one slides
-        // in.
-        if (menuChild[whatMenu].activeInHierarchy)
+        // in. A menu shrunk by opening another is still active but no longer open.
+        if (menuChild[whatMenu].activeInHierarchy && menuChild[whatMenu].transform.localScale.x > 0)
         {
             menuChild[whatMenu].transform.DOLocalMove(new Vector3(-500, 0, 0), 0.2f);
             menuChild[whatMenu].transform.DOScale(0, 0.2f);

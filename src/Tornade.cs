@@ -17,8 +17,8 @@ public class Tornade : MonoBehaviour
     }
 
     /// <summary>
-    /// After a 1 s delay, pulses 50 × 0.2 s (about 10 s). The collider isn't turned off before
-    /// deactivation, so it stays enabled on the next OnEnable.
+    /// After a 1 s delay, pulses 50 × 0.2 s (about 10 s). The collider is turned off before
+    /// deactivation, so it stays off through the delay on the next OnEnable.
     /// </summary>
     IEnumerator Tornading()
     {
@@ -29,6 +29,7 @@ public class Tornade : MonoBehaviour
 
             yield return new WaitForSeconds(0.2f);
         }
+        col.enabled = false;
         gameObject.SetActive(false);
     }
 }

@@ -29,11 +29,12 @@ public class Title : MonoBehaviour
     }
     private void Update()
     {
-        // Taps are ignored until Ok sets this flag, 1.5 seconds after Awake.
+        // Taps are ignored until Ok sets this flag, 1.5 seconds after Awake, and after the first one.
         if(ok)
         {
             if(Input.GetMouseButtonDown(0))
             {
+                ok = false;
                 StartCoroutine(ChangeScene());
             }
         }

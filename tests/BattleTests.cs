@@ -107,7 +107,7 @@ public class BattleTests
         Assert.Equal(500 + 10 / 200f / 0.1f * 57.29578f, gear.angularVelocity, 2);
         Assert.Contains(EngineLoop.Active<Text>(), t => t.text == "15");
         Assert.Contains(EngineLoop.Active<ParticleSystem>(), p => p.isPlaying && p.name == "HitEffect(Clone)");
-        Play.Run("wait " + Frame);
+        Play.Run("wait 0.034");
         Assert.NotEqual(new Vector3(0, 0, -10).ToString(), Camera.main.transform.position.ToString());
         Play.Run("wait 0.6");
         Assert.Equal(new Vector3(0, 0, -10).ToString(), Camera.main.transform.position.ToString());
@@ -182,6 +182,21 @@ public class BattleTests
             Play.Run("send Enemy " + move + "\nwait 1");
             Assert.True(System.Math.Abs(enemy.position.x - x) > 0.5f);
         }
+    }
+
+    [Fact]
+    public void ADragonKilledInTheAirStaysDeadAfterItLands()
+    {
+        Play.Battle(4);
+        Play.Run("send Enemy Fly\nwait 6.3\nsend Enemy Fly\nwait 1");
+        Kill();
+        Assert.True(Play.InState("Enemy", "Die"));
+
+        Play.Battle(4);
+        while (!Play.InState("Enemy", "7FlyBreath")) Play.Run("send Enemy AnimRandomChange");
+        Play.Run("wait 0.5");
+        Kill();
+        Assert.True(Play.InState("Enemy", "Die"));
     }
 
     [Fact]
@@ -343,11 +358,19 @@ public class BattleTests
         Play.Run("send System Special");
         Assert.False(sp.interactable);
         Assert.True(Play.Get<Player>("Player").muteki);
-        Play.Run("hit Enemy Special\nwait 1.2");
+        Play.Run("hit Enemy Special");
         Assert.Equal(295f, TheEnemy.hp, 3);
-        Assert.False(Play.Get<Collider>("Special").enabled);
+        Collider special = Play.Get<Collider>("Special");
+        int pulses = 0;
+        for (int i = 0; i < 60; i++)
+        {
+            bool on = special.enabled;
+            Play.Run("wait 0.034");
+            if (on && !special.enabled) pulses++;
+        }
+        Assert.Equal(16, pulses);
         Assert.False(Play.Get<Player>("Player").muteki);
-        Assert.Equal(36f, Play.Get<Slider>("SpecialGage").value);
+        Assert.Equal(60f, Play.Get<Slider>("SpecialGage").value);
     }
 
     static void Kill()

@@ -30,6 +30,9 @@ public class MenuTests
 
         Play.Run("send Menu MenuNarabe 1\nwait 0.3");
         Assert.Null(GameObject.Find("Shop"));
+        Play.Run("send Menu MenuNarabe 0\nwait 0.3");
+        Assert.True(levels.activeSelf);
+        Assert.Equal(1f, levels.transform.localScale.x);
         Play.Run("wait 0.5");
         Assert.Equal(0f, Play.Get<Image>("Panel").color.a, 3);
     }

@@ -185,13 +185,14 @@ namespace SocialConnector
             }
             specialPar.Play();
             specBurstPar.Play();
-            // The collider is pulsed on for 16 windows of 0.05 s, registering fresh hits each
-            // time.
+            // The collider is pulsed on for 16 windows of 0.05 s, with a frame off between them,
+            // registering fresh hits each time.
             for (int i = 0; i < 16; i++)
             {
                 specialCol.enabled = true;
                 yield return new WaitForSeconds(0.05f);
                 specialCol.enabled = false;
+                yield return null;
             }
             player.muteki = false;
             player.mutekiImage.SetActive(false);
