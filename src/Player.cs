@@ -185,13 +185,12 @@ public class Player : MonoBehaviour
         {
             if (tr.name == "Slashes")
             {
-                Transform slashes = tr;
                 // 16方向の攻撃判定にコンポーネント取得
                 for (int i = 0; i < 16; i++)
                 {
                     // Rescans every child for each index, so a duplicate name overwrites the
                     // earlier match and the last one found wins.
-                    foreach (Transform res in slashes.transform)
+                    foreach (Transform res in tr)
                     {
                         // iが16になると存在しないため
                         if (res.name == i.ToString())
@@ -215,8 +214,7 @@ public class Player : MonoBehaviour
             }
             else if (tr.name == "Audios")
             {
-                Transform audios = tr;
-                foreach (Transform au in audios.transform)
+                foreach (Transform au in tr)
                 {
                     if (au.name == "suburi")
                     {
@@ -414,13 +412,13 @@ public class Player : MonoBehaviour
                 mutekiImage.SetActive(false);
                 chargingSE.Play();
             }
-            Vector3 worldPos2 = Camera.main.ScreenToWorldPoint(t.startPos);
+            Vector3 startWorldPos = Camera.main.ScreenToWorldPoint(t.startPos);
             // 終点をたす
             t.lr.SetPosition(1, worldPos);
             // 今の座標から始点座標を引いて方向ベクトルに入れる
             t.dir = t.nowPos - t.startPos;
             // 移動距離の取得
-            float dist = Vector3.Distance(worldPos, worldPos2);
+            float dist = Vector3.Distance(worldPos, startWorldPos);
             // 長距離フラグなくす
             bool longDistance;
             // 距離の長短により始点と終点の色を変更する
@@ -848,8 +846,7 @@ public class Player : MonoBehaviour
     public void FuncHor(int kind)
     {
         // 移動方向に突き進んでいく
-        IEnumerator i = sl[kind].HorAttack(t.dir.x);
-        StartCoroutine(i);
+        StartCoroutine(sl[kind].HorAttack(t.dir.x));
     }
     #endregion
 
@@ -939,17 +936,17 @@ public class Player : MonoBehaviour
         }
 
         // 被ダメモーション中に左右どちらに逃げるかの判定
-        int lorLorld;
+        int leftOrRight;
         // The player is pushed one unit away from the enemy.
         if (enemy.transform.position.x - transform.position.x > 0)
         {
-            lorLorld = 1;
+            leftOrRight = 1;
         }
         else
         {
-            lorLorld = -1;
+            leftOrRight = -1;
         }
-        transform.DOMoveX(transform.position.x - lorLorld, 0.3f);
+        transform.DOMoveX(transform.position.x - leftOrRight, 0.3f);
 
         // ヤられモーションになる前にヤられたのでモーションだけ終わらせる
         anim.speed = 1;
