@@ -274,10 +274,10 @@ public class DragonGod : MonoBehaviour
 
     public void Final()
     {
-        StartCoroutine(FInalCor());
+        StartCoroutine(FinalCor());
     }
 
-    IEnumerator FInalCor()
+    IEnumerator FinalCor()
     {
         finalPs.Play();
         // The 10 s shake and panel fade to white match the wait below; the final hitbox fires only

@@ -19,10 +19,10 @@ public class Ending : MonoBehaviour
     void Awake()
     {
         enemy = GetComponent<Enemy>();
-        StartCoroutine(s());
+        StartCoroutine(BePlayableCor());
     }
 
-    private IEnumerator s()
+    private IEnumerator BePlayableCor()
     {
         yield return new WaitForSeconds(0.5f);
         enemy.BePlayable();

@@ -11,7 +11,7 @@ public class MenuScene : MonoBehaviour
     UnityEngine.UI.Slider[] soundSlider;
     UnityEngine.UI.Slider[] colorSlider;
 
-    MonsterSelect MonsterSelect;
+    MonsterSelect monsterSelect;
     int monsterLevel;
 
     int monsterNum;
@@ -24,14 +24,14 @@ public class MenuScene : MonoBehaviour
     {
         damageParPool = new List<ParticleSystem>();
 
-        var PrefabObject = Resources.Load("HitEffect") as GameObject;
+        var prefabObject = Resources.Load("HitEffect") as GameObject;
         // Pool of 16 hit effects reused instead of spawning one per tap.
         for (int i = 0; i < 16; i++)
         {
-            var particle = Instantiate(PrefabObject).GetComponent<ParticleSystem>();
+            var particle = Instantiate(prefabObject).GetComponent<ParticleSystem>();
             damageParPool.Add(particle);
         }
-        MonsterSelect = Resources.Load("MonsterSelectParam") as MonsterSelect;
+        monsterSelect = Resources.Load("MonsterSelectParam") as MonsterSelect;
 
         cec = GetComponent<CameraEffectController>();
 

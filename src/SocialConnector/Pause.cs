@@ -60,7 +60,7 @@ namespace SocialConnector
             playerHP = GameObject.Find("PlayerUI").GetComponent<UnityEngine.UI.Slider>();
             cec = GameObject.FindWithTag("System").GetComponent<CameraEffectController>();
             player = GameObject.FindWithTag("Player").GetComponent<Player>();
-            specBurstPar = GameObject.Find("SpecialBurstPar").GetComponent<ParticleSystem>(); ;
+            specBurstPar = GameObject.Find("SpecialBurstPar").GetComponent<ParticleSystem>();
             mwt = GameObject.Find("Sword").GetComponent<MeleeWeaponTrail>();
             mwt._lifeTime = 0.5f;
             specialSlider = GameObject.Find("SpecialGage").GetComponent<UnityEngine.UI.Slider>();

@@ -169,17 +169,17 @@ namespace SocialConnector
 			// advances the same counter.
 			if(ES2.Exists("ads"))
 			{
-				int isShow = ES2.Load<int>("ads");
+				int nowAds = ES2.Load<int>("ads");
 
-				if(isShow >= 2)
+				if(nowAds >= 2)
 				{
-					isShow = 0;
-					ES2.Save(isShow,"ads");
+					nowAds = 0;
+					ES2.Save(nowAds,"ads");
 				}
 				else
 				{
-					isShow++;
-					ES2.Save(isShow,"ads");
+					nowAds++;
+					ES2.Save(nowAds,"ads");
 				}
 			}
 			else
@@ -205,17 +205,17 @@ namespace SocialConnector
 		{
 			if(ES2.Exists("ads"))
 			{
-				int isShow = ES2.Load<int>("ads");
+				int nowAds = ES2.Load<int>("ads");
 
-				if(isShow >= 2)
+				if(nowAds >= 2)
 				{
-					isShow = 0;
-					ES2.Save(isShow,"ads");
+					nowAds = 0;
+					ES2.Save(nowAds,"ads");
 				}
 				else
 				{
-					isShow++;
-					ES2.Save(isShow,"ads");
+					nowAds++;
+					ES2.Save(nowAds,"ads");
 				}
 			}
 			else
