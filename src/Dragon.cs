@@ -52,19 +52,19 @@ public class Dragon : MonoBehaviour
 
         // Only direct children of an "Attacks" child are searched; a hitbox under any other name
         // stays null and its attack method throws.
-        foreach (Transform items in transform)
+        foreach (Transform tra in transform)
         {
-            if (items.name == "Attacks")
+            if (tra.name == "Attacks")
             {
-                foreach (Transform i in items.transform)
+                foreach (Transform attack in tra.transform)
                 {
-                    if (i.name == "bite") biteC = i.GetComponent<Collider>();
-                    else if (i.name == "craw") crawC = i.GetComponent<Collider>();
-                    else if (i.name == "breath") breathC = i.GetComponent<Collider>();
-                    else if (i.name == "tail") tailC = i.GetComponent<Collider>();
-                    else if (i.name == "tackle") tackleC = i.GetComponent<Collider>();
-                    else if (i.name == "press") pressC = i.GetComponent<Collider>();
-                    else if (i.name == "flyBreath") flyBreathC = i.GetComponent<Collider>();
+                    if (attack.name == "bite") biteC = attack.GetComponent<Collider>();
+                    else if (attack.name == "craw") crawC = attack.GetComponent<Collider>();
+                    else if (attack.name == "breath") breathC = attack.GetComponent<Collider>();
+                    else if (attack.name == "tail") tailC = attack.GetComponent<Collider>();
+                    else if (attack.name == "tackle") tackleC = attack.GetComponent<Collider>();
+                    else if (attack.name == "press") pressC = attack.GetComponent<Collider>();
+                    else if (attack.name == "flyBreath") flyBreathC = attack.GetComponent<Collider>();
                 }
             }
         }

@@ -62,17 +62,17 @@ public class DragonGod : MonoBehaviour
         player = GameObject.FindGameObjectWithTag("Player");
         anim = GetComponent<Animator>();
 
-        foreach (Transform items in transform)
+        foreach (Transform tra in transform)
         {
-            if (items.name == "Attacks")
+            if (tra.name == "Attacks")
             {
-                foreach (Transform i in items.transform)
+                foreach (Transform attack in tra.transform)
                 {
-                    if (i.name == "bite") biteC = i.GetComponent<Collider>();
-                    else if (i.name == "claw") clawC = i.GetComponent<Collider>();
-                    else if (i.name == "biim") biimC = i.GetComponent<Collider>();
-                    else if (i.name == "tackle") tackleC = i.GetComponent<Collider>();
-                    else if (i.name == "fly") flyC = i.GetComponent<Collider>();
+                    if (attack.name == "bite") biteC = attack.GetComponent<Collider>();
+                    else if (attack.name == "claw") clawC = attack.GetComponent<Collider>();
+                    else if (attack.name == "biim") biimC = attack.GetComponent<Collider>();
+                    else if (attack.name == "tackle") tackleC = attack.GetComponent<Collider>();
+                    else if (attack.name == "fly") flyC = attack.GetComponent<Collider>();
                 }
             }
         }

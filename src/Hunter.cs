@@ -38,18 +38,18 @@ public class Hunter : MonoBehaviour
         player = GameObject.FindGameObjectWithTag("Player");
         anim = GetComponent<Animator>();
 
-        foreach (Transform items in transform)
+        foreach (Transform tra in transform)
         {
             
-            if (items.name == "Attacks")
+            if (tra.name == "Attacks")
             {
-                foreach (Transform i in items.transform)
+                foreach (Transform attack in tra.transform)
                 {
-                    if (i.name == "trypleAtk") trypleAtkC = i.GetComponent<Collider>();
-                    else if (i.name == "rolling") rollingC = i.GetComponent<Collider>();
-                    else if (i.name == "doubleAtk") doubleAtkC = i.GetComponent<Collider>();
-                    else if (i.name == "walkingAtk") walkingAtkC = i.GetComponent<Collider>();
-                    else if (i.name == "cross") crossC = i.GetComponent<Collider>();
+                    if (attack.name == "trypleAtk") trypleAtkC = attack.GetComponent<Collider>();
+                    else if (attack.name == "rolling") rollingC = attack.GetComponent<Collider>();
+                    else if (attack.name == "doubleAtk") doubleAtkC = attack.GetComponent<Collider>();
+                    else if (attack.name == "walkingAtk") walkingAtkC = attack.GetComponent<Collider>();
+                    else if (attack.name == "cross") crossC = attack.GetComponent<Collider>();
                 }
             }
         }

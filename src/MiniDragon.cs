@@ -37,19 +37,19 @@ public class MiniDragon : MonoBehaviour
         anim = GetComponent<Animator>();
         // Attack colliders are found by child name under an "Attacks" child; renaming either
         // leaves the field null and the matching attack method throws.
-        foreach (Transform item in transform)
+        foreach (Transform tra in transform)
         {
-            if (item.name=="Attacks")
+            if (tra.name=="Attacks")
             {
-                foreach (Transform item2 in item.transform)
+                foreach (Transform attack in tra.transform)
                 {
-                    if (item2.name=="breath")
+                    if (attack.name=="breath")
                     {
-                        breathC = item2.GetComponent<Collider>();
+                        breathC = attack.GetComponent<Collider>();
                     }
-                    else if (item2.name=="tail")
+                    else if (attack.name=="tail")
                     {
-                        tailC = item2.GetComponent<Collider>();
+                        tailC = attack.GetComponent<Collider>();
                     }
                 }
             }

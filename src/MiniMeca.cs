@@ -34,23 +34,23 @@ public class MiniMeca : MonoBehaviour
         enemy = GetComponent<Enemy>();
         player = GameObject.FindGameObjectWithTag("Player");
         anim = GetComponent<Animator>();
-        foreach (Transform item in transform)
+        foreach (Transform tra in transform)
         {
-            if (item.name=="Attacks")
+            if (tra.name=="Attacks")
             {
-                foreach (Transform item2 in item.transform)
+                foreach (Transform attack in tra.transform)
                 {
-                    if (item2.name == "feed")
+                    if (attack.name == "feed")
                     {
-                        feedC = item2.GetComponent<Collider>();
+                        feedC = attack.GetComponent<Collider>();
                     }
-                    else if (item2.name == "fly")
+                    else if (attack.name == "fly")
                     {
-                        flyC = item2.GetComponent<Collider>();
+                        flyC = attack.GetComponent<Collider>();
                     }
-                    else if(item2.name == "biim")
+                    else if(attack.name == "biim")
                     {
-                        biimC = item2.GetComponent<Collider>();
+                        biimC = attack.GetComponent<Collider>();
                     }
                 }
             }

@@ -44,31 +44,31 @@ public class Unka : MonoBehaviour
         player = GameObject.FindGameObjectWithTag("Player");
         anim = GetComponent<Animator>();
         mycol = GetComponent<Collider>();
-        foreach (Transform item in transform)
+        foreach (Transform tra in transform)
         {
-            if (item.name=="Attacks")
+            if (tra.name=="Attacks")
             {
-                foreach (Transform item2 in item.transform)
+                foreach (Transform attack in tra.transform)
                 {
-                    if (item2.name=="bite")
+                    if (attack.name=="bite")
                     {
-                        biteC = item2.GetComponent<Collider>();
+                        biteC = attack.GetComponent<Collider>();
                     }
-                    else if (item2.name=="claw")
+                    else if (attack.name=="claw")
                     {
-                        clawC = item2.GetComponent<Collider>();
+                        clawC = attack.GetComponent<Collider>();
                     }
-                    else if (item2.name == "breath")
+                    else if (attack.name == "breath")
                     {
-                        breathC = item2.GetComponent<Collider>();
+                        breathC = attack.GetComponent<Collider>();
                     }
-                    else if (item2.name == "wing")
+                    else if (attack.name == "wing")
                     {
-                        wingC = item2.GetComponent<Collider>();
+                        wingC = attack.GetComponent<Collider>();
                     }
-                    else if (item2.name == "stump")
+                    else if (attack.name == "stump")
                     {
-                        stumpC = item2.GetComponent<Collider>();
+                        stumpC = attack.GetComponent<Collider>();
                     }
                 }
             }
